@@ -11,12 +11,12 @@ public class GrabController : MonoBehaviour
     {
         // The player object must be named exactly "player", or the find returns null.
         GameObject player = GameObject.Find("player");
-        PlayerMovement player2 = player.GetComponent<PlayerMovement>();
+        PlayerMovement playerMovement = player.GetComponent<PlayerMovement>();
         // The ray points along the object's local x scale, so flipping the scale to negative makes
         // it cast to the left.
         RaycastHit2D grabCheck = Physics2D.Raycast(grabDetect.position, Vector2.right * transform.localScale, rayDist);
 
-        if (grabCheck.collider != null && grabCheck.collider.tag == "Box" && player2.canGrab == true)
+        if (grabCheck.collider != null && grabCheck.collider.tag == "Box" && playerMovement.canGrab == true)
         {
             if(Input.GetKey(KeyCode.E))
             {
