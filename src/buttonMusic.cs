@@ -8,7 +8,7 @@ public class buttonMusic : MonoBehaviour
     void Start()
     {
         // Needs an AudioSource on the same object; Musica is meant for a button event.
-        audioPlayer = (AudioSource)GetComponent<AudioSource>();
+        audioPlayer = GetComponent<AudioSource>();
     }
 
     public void Musica()
